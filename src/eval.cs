@@ -247,8 +247,8 @@ namespace ExpressionEvaluator
 					if (TokStack[top - 1] == TokType.Operator &&
 						TokStack[top] == TokType.Number)
 					{
-						// Sign just inside a group, as in '(-3)': fold it into the number, then
-						// the Paren branch below returns -3.
+						// Sign just inside a group before a nested group, as in '(-(3))': fold it
+						// into the group's value, then the Paren branch below returns -3.
 						tmp = eval(0, strTokStack[top - 1], double.Parse(strTokStack[top]));
 						pop(top, 1);
 						replaceTop(TokType.Number, tmp.ToString());
@@ -640,15 +640,15 @@ namespace ExpressionEvaluator
 										{   // unary operators
 											if (strTokStack[top] == "-" || strTokStack[top] == "+")
 											{   //top[op] becomes bottom[num]
-												// A sign at the start or after another operator
-												// becomes part of the number: for 5*-2 the stack
-												// holds 5,*,-2.
+												// A sign at the start or after another operator, '('
+												// or a function label becomes part of the number:
+												// for 5*-2 the stack holds 5,*,-2.
 												if (top == 0)
 												{
 													replaceTop(TokType.Number,
 														eval(0, strTokStack[top], double.Parse(tok)).ToString());
 												}
-												else if (TokStack[top - 1] == TokType.Operator)
+												else if (TokStack[top - 1] != TokType.Number)
 												{
 													replaceTop(TokType.Number,
 														eval(0, strTokStack[top], double.Parse(tok)).ToString());
@@ -695,8 +695,10 @@ namespace ExpressionEvaluator
 									break;
 
 								case TokType.Variable:
-									push(TokType.Number, LookupVariable(tok).ToString());
-									break;
+									// a variable's value is a Number, sign handling included
+									type = TokType.Number;
+									tok = LookupVariable(tok).ToString();
+									goto case TokType.Number;
 
 								case TokType.Function:
 									push(type, tok);
