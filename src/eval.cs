@@ -582,6 +582,10 @@ namespace ExpressionEvaluator
 									// use Number type for Variable values (enhancement for version 3)
 									push(TokType.Number, LookupVariable(tok).ToString());
 									break;
+								case TokType.Function:
+									// a function label opens a group like '('
+									parenLevel++;
+									goto default;
 								default:
 									// handle value and operators here
 									push(type, tok);
@@ -701,6 +705,7 @@ namespace ExpressionEvaluator
 									goto case TokType.Number;
 
 								case TokType.Function:
+									parenLevel++;
 									push(type, tok);
 									break;
 
@@ -708,9 +713,8 @@ namespace ExpressionEvaluator
 									// fall thru to common ending at bottom of method
 									tokVal = digest(false);
 
-									// Function tokens open a group without raising parenLevel,
-									// while their ')' lowers it, so the level can go negative;
-									// only a positive count is reported here.
+									// '(' and function tokens raise parenLevel and their ')'
+									// lowers it, so a positive count is an unclosed group.
 									if (parenLevel > 0)
 									{
 										throw new EvalException( Translate( 10, "unmatched '('" ) );

@@ -22,5 +22,18 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal(-3, oEval.Evaluate("(-3)"));
 			Assert.Equal(-4, oEval.Evaluate("1-2-3"));
 		}
+
+		[Fact]
+		public void ReportsUnclosedParenBeforeFunction()
+		{
+			Eval oEval = new Eval();
+			Assert.Equal("unmatched '('", Assert.Throws<EvalException>(() => oEval.Evaluate("2+(sin(30)")).Message);
+			Assert.Equal("unmatched '('", Assert.Throws<EvalException>(() => oEval.Evaluate("2*(abs(3)")).Message);
+			Assert.Equal(2, oEval.Evaluate("sqr(sqr(16))"));
+			Assert.Equal(1, oEval.Evaluate("2*sin(30)"), 10);
+			string strError = "";
+			new ComEval().Evaluate("2+(sin(30)", ref strError);
+			Assert.Equal("unmatched '(' evaluating '2+(sin(30)'", strError);
+		}
 	}
 }
