@@ -741,8 +741,8 @@ namespace ExpressionEvaluator
 		/// <returns>type of the assembled token</returns>
 		private TokType NextTok(string strExp, ref int index, ref string tok)
 		{
-			// The separator comes from the current UI culture, and only its first character is
-			// used.
+			// The separator comes from the current culture, which double.Parse uses too, and only
+			// its first character is used.
 			char Dec = DecimalSeparator()[0];
 			TokType tt = TokType.End;
 			tok = "";
@@ -831,7 +831,7 @@ namespace ExpressionEvaluator
 		/// <returns>current separator to use</returns>
 		private string DecimalSeparator()
 		{
-			return CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+			return CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 		}
 	}
 	#endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ExpressionEvaluator;
 using Xunit;
 
@@ -34,6 +35,25 @@ namespace ExpressionEvaluator.Tests
 			string strError = "";
 			new ComEval().Evaluate("2+(sin(30)", ref strError);
 			Assert.Equal("unmatched '(' evaluating '2+(sin(30)'", strError);
+		}
+
+		[Fact]
+		public void ReadsNumbersWithTheCultureThatParsesThem()
+		{
+			CultureInfo oCulture = CultureInfo.CurrentCulture, oUICulture = CultureInfo.CurrentUICulture;
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+				Eval oEval = new Eval();
+				Assert.Equal(5, oEval.Evaluate("2,5*2"));
+				Assert.StartsWith("Unexpected character '.'", Assert.Throws<EvalException>(() => oEval.Evaluate("2.5*2")).Message);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = oCulture;
+				CultureInfo.CurrentUICulture = oUICulture;
+			}
 		}
 	}
 }
