@@ -111,9 +111,8 @@ namespace ExpressionEvaluator
 				// catch division by zero and overflow
 				if (Double.IsInfinity(val))
 				{
-					// The engine turns x/0 into 0, so infinity here comes from overflow, ^ or
-					// functions such as log(0). Translations must keep %1, which is filled in
-					// after translating.
+					// Infinity comes from x/0, overflow, ^ or functions such as log(0).
+					// Translations must keep %1, which is filled in after translating.
 					strError = Translate(4, "Error expression '%1' result is infinity").Replace("%1", strExpression);
 					return 0;
 				}

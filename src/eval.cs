@@ -120,10 +120,7 @@ namespace ExpressionEvaluator
 				case "*":				// multiplication
 					return arg1 * arg2;
 				case "/":				// division
-					// avoid division by zero gracefully at the start
-					if (arg2 == 0)
-						return 0;
-					// Reached only for a non-zero divisor; 5/0 already gave 0 above, not infinity.
+					// x/0 gives infinity and 0/0 NaN, which ComEval reports.
 					return arg1 / arg2;
 				case "^":				// exponential XxY
 					// A negative base with a fractional exponent gives NaN, and 0^-1 gives
@@ -348,7 +345,7 @@ namespace ExpressionEvaluator
 				case "deg2rad(":
 					return Deg2Rad(arg);
 				case "csc(":
-					// Plain double division here, so csc(0) is infinity, unlike the '/' operator.
+					// Plain double division here, so csc(0) is infinity, as with the '/' operator.
 					return 1 / Math.Sin(Deg2Rad(arg));
 				case "sec(":
 					return 1 / Math.Cos(Deg2Rad(arg));

@@ -32,6 +32,7 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal(4, oEval.Evaluate("sqr(16)"));
 			Assert.Equal(2, oEval.Evaluate("ABS(-2)"));
 			Assert.Equal(30, oEval.Evaluate("asin(0.5)"), 10);
+			Assert.Equal(330, oEval.Evaluate("asin(-0.5)"), 10);
 			Assert.Equal(2, oEval.Evaluate("log(100)"), 10);
 			Assert.Equal("Unknown function 'foo'", Throws(oEval, "foo(2)"));
 		}

@@ -22,6 +22,8 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal(-3, oEval.Evaluate("-(3)"));
 			Assert.Equal(-3, oEval.Evaluate("(-3)"));
 			Assert.Equal(-4, oEval.Evaluate("1-2-3"));
+			Assert.Equal(1, oEval.Evaluate("3+-2"));
+			Assert.Equal(1, oEval.Evaluate("3-+2"));
 		}
 
 		[Fact]
@@ -54,6 +56,21 @@ namespace ExpressionEvaluator.Tests
 				CultureInfo.CurrentCulture = oCulture;
 				CultureInfo.CurrentUICulture = oUICulture;
 			}
+		}
+
+		[Fact]
+		public void DividesByZeroAsDoubles()
+		{
+			Eval oEval = new Eval();
+			Assert.Equal(double.PositiveInfinity, oEval.Evaluate("5/0"));
+			Assert.True(double.IsNaN(oEval.Evaluate("0/0")));
+			Assert.Equal(2.5, oEval.Evaluate("10/4"));
+			ComEval oComEval = new ComEval();
+			string strError = "";
+			Assert.Equal(0, oComEval.Evaluate("5/0", ref strError));
+			Assert.Equal("Error expression '5/0' result is infinity", strError);
+			Assert.Equal(0, oComEval.Evaluate("0/0", ref strError));
+			Assert.Equal("Error expression '0/0' result is not a number", strError);
 		}
 	}
 }
