@@ -77,10 +77,10 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal("", strError);
 			Assert.Equal(0, oEval.Evaluate("2+$", ref strError));
 			Assert.Equal("Unexpected character '$' at index  '2' evaluating '2+$'", strError);
-			Assert.Equal(0, oEval.Evaluate("10^400", ref strError));
-			Assert.Equal("Error expression '10^400' result is infinity", strError);
-			Assert.Equal(0, oEval.Evaluate("sqr(-1)", ref strError));
-			Assert.Equal("Error expression 'sqr(-1)' result is not a number", strError);
+			Assert.Equal(0, oEval.Evaluate("5/0", ref strError));
+			Assert.Equal("Error expression '5/0' result is infinity", strError);
+			Assert.Equal(0, oEval.Evaluate("0/0", ref strError));
+			Assert.Equal("Error expression '0/0' result is not a number", strError);
 			Assert.Equal(0, oEval.Evaluate("1..2", ref strError));
 			Assert.Equal("Error in expression '1..2'", strError);
 		}

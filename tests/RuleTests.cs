@@ -65,12 +65,6 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal(double.PositiveInfinity, oEval.Evaluate("5/0"));
 			Assert.True(double.IsNaN(oEval.Evaluate("0/0")));
 			Assert.Equal(2.5, oEval.Evaluate("10/4"));
-			ComEval oComEval = new ComEval();
-			string strError = "";
-			Assert.Equal(0, oComEval.Evaluate("5/0", ref strError));
-			Assert.Equal("Error expression '5/0' result is infinity", strError);
-			Assert.Equal(0, oComEval.Evaluate("0/0", ref strError));
-			Assert.Equal("Error expression '0/0' result is not a number", strError);
 		}
 	}
 }
