@@ -6,7 +6,7 @@ namespace ExpressionEvaluator.Tests
 {
 	public class JobTests
 	{
-		private static string Throws(Eval oEval, string strExpression)
+		internal static string Throws(Eval oEval, string strExpression)
 		{
 			return Assert.Throws<EvalException>(() => oEval.Evaluate(strExpression)).Message;
 		}

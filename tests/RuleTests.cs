@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using ExpressionEvaluator;
 using Xunit;
@@ -30,8 +29,8 @@ namespace ExpressionEvaluator.Tests
 		public void ReportsUnclosedParenBeforeFunction()
 		{
 			Eval oEval = new Eval();
-			Assert.Equal("unmatched '('", Assert.Throws<EvalException>(() => oEval.Evaluate("2+(sin(30)")).Message);
-			Assert.Equal("unmatched '('", Assert.Throws<EvalException>(() => oEval.Evaluate("2*(abs(3)")).Message);
+			Assert.Equal("unmatched '('", JobTests.Throws(oEval, "2+(sin(30)"));
+			Assert.Equal("unmatched '('", JobTests.Throws(oEval, "2*(abs(3)"));
 			Assert.Equal(2, oEval.Evaluate("sqr(sqr(16))"));
 			Assert.Equal(1, oEval.Evaluate("2*sin(30)"), 10);
 			string strError = "";
@@ -49,7 +48,7 @@ namespace ExpressionEvaluator.Tests
 				CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 				Eval oEval = new Eval();
 				Assert.Equal(5, oEval.Evaluate("2,5*2"));
-				Assert.StartsWith("Unexpected character '.'", Assert.Throws<EvalException>(() => oEval.Evaluate("2.5*2")).Message);
+				Assert.StartsWith("Unexpected character '.'", JobTests.Throws(oEval, "2.5*2"));
 			}
 			finally
 			{
