@@ -692,6 +692,15 @@ namespace ExpressionEvaluator
 										// top with the group's value.
 										replaceTop(TokType.Number, tokVal.ToString());
 										parenLevel--;
+										// A sign after a binary operator folds into the group's value
+										// as it does into a number, so 2*-(3) gives -6.
+										if (top >= 2 && TokStack[top - 2] == TokType.Operator &&
+											(strTokStack[top - 1] == "-" || strTokStack[top - 1] == "+"))
+										{
+											tokVal = eval(0, strTokStack[top - 1], tokVal);
+											pop(top, 1);
+											replaceTop(TokType.Number, tokVal.ToString());
+										}
 									}
 									break;
 

@@ -22,6 +22,7 @@ namespace ExpressionEvaluator.Tests
 			Assert.Equal(17, oEval.Evaluate("1+2^3*2"));
 			Assert.Equal(5, oEval.Evaluate("3--2"));
 			Assert.Equal(-10, oEval.Evaluate("5*-2"));
+			Assert.Equal(-6, oEval.Evaluate("2*-(1+2)"));
 		}
 
 		[Fact]

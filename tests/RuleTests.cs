@@ -31,6 +31,7 @@ namespace ExpressionEvaluator.Tests
 			Eval oEval = new Eval();
 			Assert.Equal("unmatched '('", JobTests.Throws(oEval, "2+(sin(30)"));
 			Assert.Equal("unmatched '('", JobTests.Throws(oEval, "2*(abs(3)"));
+			Assert.Equal("unmatched '('", JobTests.Throws(oEval, "sin(30)+(2"));
 			Assert.Equal(2, oEval.Evaluate("sqr(sqr(16))"));
 			Assert.Equal(1, oEval.Evaluate("2*sin(30)"), 10);
 			string strError = "";
