@@ -297,7 +297,8 @@ namespace ExpressionEvaluator
 				// pop removed the operator and right operand, and the left slot now takes the
 				// result. For 2+3*4 the stack goes 2,+,3,*,4 then 2,+,12 then 14. Results are kept
 				// as text and parsed again on the next step.
-				int j = op - 1; TokStack[j] = TokType.Number; strTokStack[j] = tmp.ToString();
+				TokStack[op - 1] = TokType.Number;
+				strTokStack[op - 1] = tmp.ToString();
 
 				// reset the operator precidence
 				op = top - 1;
